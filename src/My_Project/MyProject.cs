@@ -2,6 +2,16 @@ namespace auPlayer.My {
     using System;
     
     
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("MyTemplate", "11.0.0.0")]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    internal partial class MyApplication : global::Microsoft.VisualBasic.ApplicationServices.WindowsFormsApplicationBase {
+    }
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("MyTemplate", "11.0.0.0")]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    internal partial class MyComputer : global::Microsoft.VisualBasic.Devices.Computer {
+    }
+    
     [global::Microsoft.VisualBasic.CompilerServices.StandardModuleAttribute()]
     [global::Microsoft.VisualBasic.HideModuleNameAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("MyTemplate", "11.0.0.0")]

@@ -43,4 +43,17 @@ namespace auPlayer.My {
             }
         }
     }
+    
+    [global::Microsoft.VisualBasic.HideModuleNameAttribute()]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal static class MySettingsProperty {
+        
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("My.Settings")]
+        internal static global::auPlayer.My.MySettings Settings {
+            get {
+                return global::auPlayer.My.MySettings.Default;
+            }
+        }
+    }
 }
