@@ -146,7 +146,7 @@ namespace auPlayer {
 
                     case 2:
                         Debugger.Break();
-                        pcmData = audioData;
+                        pcmData = Array.ConvertAll(audioData, b => (byte)(b ^ 0x80));
                         bitsPerSample = 8;
                         break;
 

@@ -88,6 +88,7 @@ namespace auPlayer.Tests {
         [Theory]
         [InlineData(1u, 16, new byte[] { 0xFF, 0x00 }, new byte[] { 0x00, 0x00, 0x84, 0x82 })]
         [InlineData(3u, 16, new byte[] { 0x00, 0x00, 0x82, 0x84 }, new byte[] { 0x00, 0x00, 0x84, 0x82 })]
+        [InlineData(2u, 8, new byte[] { 0x00, 0x80, 0x7F }, new byte[] { 128, 0, 255 })]
         public void PlayHandsOverTheDecodedWave(uint encoding, short bits, byte[] data, byte[] samples)
         {
             string path = WriteAu(encoding, 11025, 2, data);
