@@ -145,13 +145,11 @@ namespace auPlayer {
                         break;
 
                     case 2:
-                        Debugger.Break();
                         pcmData = Array.ConvertAll(audioData, b => (byte)(b ^ 0x80));
                         bitsPerSample = 8;
                         break;
 
                     case 3:
-                        Debugger.Break();
                         pcmData = Convert16BitBigEndianToLittleEndian(audioData);
                         bitsPerSample = 16;
                         break;
