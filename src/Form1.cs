@@ -191,8 +191,7 @@ namespace auPlayer {
                         if (magic != 0x2E736E64)
                             return "Audio Information: Not a valid AU file";
                         
-                        string enc = GetEncodingString(encoding);
-                        return enc;
+                        return GetEncodingString(encoding);
                     }
                 }
             }
